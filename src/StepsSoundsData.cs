@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Step clips for the floor this collider belongs to.
+/// </summary>
+public class StepsSoundsData : MonoBehaviour
+{
+    public AudioClip[] Clips;
+}
