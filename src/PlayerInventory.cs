@@ -138,7 +138,7 @@ public class PlayerInventory
 		return items.All(t => Items.Contains(t) && t.Count > 0);
 	}
 
-	public bool UseItem (string item, GameObject target)
+	public bool UseItem (string item, GameObject target = null)
 	{
 		return UseItem(item, target, 1);
 	}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Kind of Animator parameter that an AnimationVariable sets.
+/// </summary>
+public enum VariableType
+{
+    Bool,
+    Int,
+    Float,
+    Trigger
+}

@@ -1,0 +1,6 @@
+// Stand-in for Camera Path's CameraPathPoint: a point along a camera path.
+using UnityEngine;
+
+public class CameraPathPoint : MonoBehaviour
+{
+}

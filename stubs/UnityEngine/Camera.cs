@@ -1,0 +1,80 @@
+// Stand-in for the Unity engine: Camera, a perspective or orthographic view from its transform onto the screen.
+using System;
+
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        private float _aspect;
+
+        public float fieldOfView { get; set; } = 60f;
+        public bool orthographic { get; set; }
+        public float orthographicSize { get; set; } = 5f;
+        public float nearClipPlane { get; set; } = 0.3f;
+        public float farClipPlane { get; set; } = 1000f;
+        public int pixelWidth => Screen.width;
+        public int pixelHeight => Screen.height;
+
+        // Screen.width / Screen.height unless set.
+        public float aspect
+        {
+            get => _aspect > 0f ? _aspect : (float)Screen.width / Screen.height;
+            set => _aspect = value;
+        }
+
+        // The enabled camera on an active object tagged "MainCamera".
+        public static Camera main
+        {
+            get
+            {
+                foreach (var go in Engine.Objects)
+                {
+                    if (go.tag == "MainCamera" && go.activeInHierarchy)
+                    {
+                        var camera = go.GetComponent<Camera>();
+                        if (camera != null && camera.enabled)
+                            return camera;
+                    }
+                }
+                return null;
+            }
+        }
+
+        // Half the view's height and width at distance 1 (perspective) or in world units (orthographic).
+        internal Vector2 HalfExtents
+        {
+            get
+            {
+                float halfHeight = orthographic ? orthographicSize : (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+                return new Vector2(halfHeight * aspect, halfHeight);
+            }
+        }
+
+        // x, y in pixels; z is the distance in front of the camera.
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            Vector2 half = HalfExtents;
+            float scale = orthographic ? 1f : local.z;
+            return new Vector3((local.x / (half.x * scale) + 1f) * 0.5f * Screen.width,
+                (local.y / (half.y * scale) + 1f) * 0.5f * Screen.height, local.z);
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            Vector2 half = HalfExtents;
+            float scale = orthographic ? 1f : position.z;
+            var local = new Vector3((position.x / Screen.width * 2f - 1f) * half.x * scale,
+                (position.y / Screen.height * 2f - 1f) * half.y * scale, position.z);
+            return transform.position + transform.rotation * local;
+        }
+
+        // From the near plane through the screen point.
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            Vector3 origin = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
+            Vector3 direction = orthographic ? transform.forward : origin - transform.position;
+            return new Ray(origin, direction);
+        }
+    }
+}

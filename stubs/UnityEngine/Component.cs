@@ -1,0 +1,46 @@
+// Stand-in for the Unity engine: Component, a part of a GameObject.
+using System;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject _gameObject;
+
+        public GameObject gameObject => _gameObject;
+        public Transform transform => _gameObject != null ? _gameObject.transform : null;
+
+        public string tag { get => _gameObject.tag; set => _gameObject.tag = value; }
+
+        public override string name
+        {
+            get => _gameObject != null ? _gameObject.name : base.name;
+            set
+            {
+                if (_gameObject != null)
+                {
+                    _gameObject.name = value;
+                }
+                else
+                {
+                    base.name = value;
+                }
+            }
+        }
+
+        public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
+        public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
+        public Component[] GetComponents(Type type) { return _gameObject.GetComponents(type); }
+        public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
+        public bool CompareTag(string value) { return _gameObject.CompareTag(value); }
+
+        public void SendMessage(string methodName, object value = null,
+            SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            _gameObject.SendMessage(methodName, value, options);
+        }
+
+        // Scripts override this to catch up with their object's state (Awake, OnEnable, OnDisable).
+        internal virtual void Refresh() { }
+    }
+}
