@@ -188,7 +188,7 @@ public class GameTrigger: MonoBehaviour, IUniversalAction, ISaveable, IGameActio
                 }
 
                 // A curve whose FinishTime equals StartTime divides by zero here.
-                float t = GlobalChanceController.CurrentTime/(TriggerChanceCurves[0].FinishTime - TriggerChanceCurves[0].StartTime );
+                float t = (GlobalChanceController.CurrentTime - TriggerChanceCurves[0].StartTime)/(TriggerChanceCurves[0].FinishTime - TriggerChanceCurves[0].StartTime );
 
                 return TriggerChanceCurves[0].ChanceCurve.Evaluate(t);
             }
@@ -210,9 +210,9 @@ public class GameTrigger: MonoBehaviour, IUniversalAction, ISaveable, IGameActio
                 return controller.ChanceCurve.Evaluate(1.0f);
             }
 
-            // The fraction divides the absolute time by the window length without subtracting
-            // StartTime; for StartTime 10, FinishTime 30 and time 20 it evaluates at 1.0, not 0.5.
-            float time = GlobalChanceController.CurrentTime/( controller.FinishTime - controller.StartTime);
+            // The fraction is the time into the window; for StartTime 10, FinishTime 30 and time 20
+            // it evaluates at 0.5.
+            float time = (GlobalChanceController.CurrentTime - controller.StartTime)/( controller.FinishTime - controller.StartTime);
 
             return controller.ChanceCurve.Evaluate(time);
         }
@@ -228,7 +228,7 @@ public class GameTrigger: MonoBehaviour, IUniversalAction, ISaveable, IGameActio
                 return TriggerChanceCurve.ChanceCurve.Evaluate(1.0f);
             }
 
-            float time = GlobalChanceController.CurrentTime / (TriggerChanceCurve.FinishTime - TriggerChanceCurve.StartTime);
+            float time = (GlobalChanceController.CurrentTime - TriggerChanceCurve.StartTime) / (TriggerChanceCurve.FinishTime - TriggerChanceCurve.StartTime);
 
             return TriggerChanceCurve.ChanceCurve.Evaluate(time);
         }
@@ -372,9 +372,9 @@ public class GlobalChanceController: MonoBehaviour, IUniversalAction, ISaveable,
 
     public static float CurrentTime
     {
-        // Returns the time the current stage started, not the time elapsed in it; chance curves
-        // evaluate against this value.
-        get { return Instance._stageStartTime; }
+        // The time spent in the current stage (in time mode, since the level loaded); chance
+        // curves evaluate against this value.
+        get { return Time.timeSinceLevelLoad - Instance._stageStartTime; }
     }
 
     public static string CurrentTask
@@ -383,7 +383,7 @@ public class GlobalChanceController: MonoBehaviour, IUniversalAction, ISaveable,
         {
             // Returns an empty string when no text exists for the stage, including stage -1 before
             // Start.
-            if (Instance.TaskTextPerStage == null || Instance.TaskTextPerStage.Length <= Instance._currentStage)
+            if (Instance.TaskTextPerStage == null || Instance._currentStage < 0 || Instance.TaskTextPerStage.Length <= Instance._currentStage)
                 return string.Empty;
             return Instance.TaskTextPerStage[Instance._currentStage];
         }
@@ -441,7 +441,7 @@ public class GlobalChanceController: MonoBehaviour, IUniversalAction, ISaveable,
                 return 1.0f;
             }
 
-            float t = CurrentTime / (GlobalChances[0].FinishTime - GlobalChances[0].StartTime);
+            float t = (CurrentTime - GlobalChances[0].StartTime) / (GlobalChances[0].FinishTime - GlobalChances[0].StartTime);
 
             return GlobalChances[0].ChanceCurve.Evaluate(t);
         }
@@ -453,17 +453,17 @@ public class GlobalChanceController: MonoBehaviour, IUniversalAction, ISaveable,
 
         var controller = GlobalChances[_currentStage];
 
-        if (_stageStartTime < controller.StartTime)
+        if (CurrentTime < controller.StartTime)
         {
             return controller.ChanceCurve.Evaluate(0);
         }
 
-        if (_stageStartTime > controller.FinishTime)
+        if (CurrentTime > controller.FinishTime)
         {
             return controller.ChanceCurve.Evaluate(1.0f);
         }
 
-        float time = _stageStartTime / (controller.FinishTime - controller.StartTime);
+        float time = (CurrentTime - controller.StartTime) / (controller.FinishTime - controller.StartTime);
 
         return controller.ChanceCurve.Evaluate(time);     
     }

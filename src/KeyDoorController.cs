@@ -21,14 +21,14 @@ public class KeyDoorController : DoorController
 
             if (KeyUsed != null)
             {
-                // Setting the click time here means the delayed base Click lands just under the
-                // 1.2 second limit and would be dropped; with no KeyUsed sound the door opens at
-                // once.
+                // Clicks during the sound's second are ignored; the delayed base Click clears the
+                // guard so the door opens once that second has passed. With no KeyUsed sound the
+                // door opens at once.
                 _lastClickTime = Time.timeSinceLevelLoad;
 
                 PlaySound(KeyUsed);
 
-                StartCoroutine(CoroutineHelper.PauseDo(base.Click, 1.0f));
+                StartCoroutine(CoroutineHelper.PauseDo(() => { _lastClickTime = -1.2f; base.Click(); }, 1.0f));
             }
             else
             {

@@ -45,7 +45,7 @@ public class SecretDoorController : MonoBehaviour {
         // counting.
         if (CurrentIndex >= Combination.Length)
         {
-            Reset();
+            StartCoroutine(Reset());
             return;
         }
 
