@@ -69,7 +69,7 @@ public class PlayerHealthController : MonoBehaviour
 				}
 				else
 				{
-					if (Source.Playing == false)
+					if (Source.Playing == false || Source.Source.clip != RegenerateSound)
 					{
 						Source.Play(RegenerateSound, true);
 					}

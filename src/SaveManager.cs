@@ -170,8 +170,9 @@ public class SaveManager : MonoBehaviour, IUniversalAction, IGameAction<EmptyPar
         // FileMode.Create replaces the previous save each time.
         using (System.IO.FileStream fs = new System.IO.FileStream(Application.persistentDataPath + "/save.sv", System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.None, 256, true))
         {
-            // The write is started asynchronously and WriteCallback only logs its completion.
-            fs.BeginWrite(bytes, 0, bytes.Length, WriteCallback, null);
+            // The write is started asynchronously and ended before the file closes; WriteCallback
+            // only logs its completion.
+            fs.EndWrite(fs.BeginWrite(bytes, 0, bytes.Length, WriteCallback, null));
         }
     }
 
