@@ -26,10 +26,8 @@ namespace GameAnalyticsSDK
 
         public enum GAProgressionStatus
         {
-            Undefined = 0,
             GAProgressionStatusStart = 1,
-            GAProgressionStatusComplete = 2,
-            GAProgressionStatusFail = 3
+            GAProgressionStatusComplete = 2
         }
     }
 }

@@ -29,30 +29,13 @@ namespace UnityEngine
 
         public AnimationCurve(params Keyframe[] keys)
         {
-            this.keys = keys;
-        }
-
-        public Keyframe[] keys
-        {
-            get => _keys.ToArray();
-            set
+            if (keys != null)
             {
-                _keys.Clear();
-                if (value != null)
+                foreach (Keyframe key in keys)
                 {
-                    foreach (Keyframe key in value)
-                    {
-                        AddKey(key);
-                    }
+                    AddKey(key);
                 }
             }
-        }
-
-        public int length => _keys.Count;
-
-        public int AddKey(float time, float value)
-        {
-            return AddKey(new Keyframe(time, value));
         }
 
         // Keeps the keys sorted by time; a key at an existing time is refused (-1).
@@ -101,18 +84,6 @@ namespace UnityEngine
             float s2 = s * s, s3 = s2 * s;
             return (2f * s3 - 3f * s2 + 1f) * k0.value + (s3 - 2f * s2 + s) * k0.outTangent * dt
                 + (-2f * s3 + 3f * s2) * k1.value + (s3 - s2) * k1.inTangent * dt;
-        }
-
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            float slope = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope),
-                new Keyframe(timeEnd, valueEnd, slope, 0f));
-        }
-
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, value), new Keyframe(timeEnd, value));
         }
     }
 }

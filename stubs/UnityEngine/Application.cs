@@ -7,8 +7,6 @@ namespace UnityEngine
     public enum ThreadPriority
     {
         Low = 0,
-        BelowNormal = 1,
-        Normal = 2,
         High = 4
     }
 
@@ -20,9 +18,7 @@ namespace UnityEngine
         public static event Action quitting;
 
         public static string loadedLevelName => Engine.LoadedLevelName;
-        public static int loadedLevel => Engine.LoadedLevel;
-        public static bool isPlaying => true;
-        public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
+        public static ThreadPriority backgroundLoadingPriority { get; set; }
 
         public static string persistentDataPath
         {

@@ -10,6 +10,5 @@ namespace UnityEngine
         public float progress { get; internal set; }
         // While false, a level load holds at progress 0.9 and isDone stays false.
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 }

@@ -7,12 +7,11 @@ namespace UnityEngine
 
         public float length => frequency > 0 ? (float)samples / frequency : 0f;
         public int samples { get; private set; }
-        public int channels { get; private set; }
         public int frequency { get; private set; }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+            return new AudioClip { name = name, samples = lengthSamples, frequency = frequency };
         }
     }
 }

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: AudioSource, which plays a clip for its length in unscaled time (no sound is made).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,23 +7,18 @@ namespace UnityEngine
     {
         private static readonly List<AudioSource> _sounding = new List<AudioSource>();
         private bool _playing;
-        private bool _paused;
         private float _time;
-        private float _oneShotLeft;
 
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
-        public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
-        public bool mute { get; set; }
         public bool ignoreListenerPause { get; set; }
 
-        private bool Frozen => _paused || (AudioListener.pause && !ignoreListenerPause);
+        private bool Frozen => AudioListener.pause && !ignoreListenerPause;
 
-        // False once the clip has run out, after Stop, and while paused (Pause or AudioListener.pause).
-        public bool isPlaying => (_playing || _oneShotLeft > 0f) && !Frozen && isActiveAndEnabled;
+        // False once the clip has run out, after Stop, and while paused (AudioListener.pause).
+        public bool isPlaying => _playing && !Frozen && isActiveAndEnabled;
 
-        public float time { get => _time; set => _time = value; }
+        public float time => _time;
 
         public void Play()
         {
@@ -36,30 +30,15 @@ namespace UnityEngine
             if (clip == null)
                 return;
             _playing = true;
-            _paused = false;
             _time = 0f;
             Sound();
-        }
-
-        public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f)
-        {
-            if (oneShot != null && isActiveAndEnabled)
-            {
-                _oneShotLeft = Math.Max(_oneShotLeft, oneShot.length);
-                Sound();
-            }
         }
 
         public void Stop()
         {
             _playing = false;
-            _paused = false;
             _time = 0f;
-            _oneShotLeft = 0f;
         }
-
-        public void Pause() { _paused = true; }
-        public void UnPause() { _paused = false; }
 
         private void Sound()
         {
@@ -77,7 +56,6 @@ namespace UnityEngine
                     source.Stop();
                 else if (!source.Frozen)
                 {
-                    source._oneShotLeft = Math.Max(0f, source._oneShotLeft - unscaledDelta);
                     if (source._playing)
                     {
                         source._time += unscaledDelta;
@@ -88,7 +66,7 @@ namespace UnityEngine
                             source.Stop();
                     }
                 }
-                if (!source._playing && source._oneShotLeft <= 0f)
+                if (!source._playing)
                     _sounding.Remove(source);
             }
         }

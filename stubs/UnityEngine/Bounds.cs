@@ -14,46 +14,17 @@ namespace UnityEngine
             _extents = size * 0.5f;
         }
 
-        public Vector3 center { get => _center; set => _center = value; }
-        public Vector3 size { get => _extents * 2f; set => _extents = value * 0.5f; }
-        public Vector3 extents { get => _extents; set => _extents = value; }
+        public Vector3 center => _center;
+        public Vector3 size => _extents * 2f;
+        public Vector3 extents => _extents;
         public Vector3 min => _center - _extents;
         public Vector3 max => _center + _extents;
-
-        public void SetMinMax(Vector3 min, Vector3 max)
-        {
-            _extents = (max - min) * 0.5f;
-            _center = min + _extents;
-        }
 
         public bool Contains(Vector3 point)
         {
             Vector3 lo = min, hi = max;
             return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y
                 && point.z >= lo.z && point.z <= hi.z;
-        }
-
-        public void Encapsulate(Vector3 point)
-        {
-            SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
-        }
-
-        public void Encapsulate(Bounds bounds)
-        {
-            SetMinMax(Vector3.Min(min, bounds.min), Vector3.Max(max, bounds.max));
-        }
-
-        public bool Intersects(Bounds bounds)
-        {
-            Vector3 lo = min, hi = max, otherLo = bounds.min, otherHi = bounds.max;
-            return lo.x <= otherHi.x && hi.x >= otherLo.x && lo.y <= otherHi.y && hi.y >= otherLo.y
-                && lo.z <= otherHi.z && hi.z >= otherLo.z;
-        }
-
-        public bool IntersectRay(Ray ray)
-        {
-            float distance;
-            return IntersectRay(ray, out distance);
         }
 
         // Slab test; distance is along the ray to the entry point (0 when the ray starts inside).

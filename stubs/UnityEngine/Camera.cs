@@ -5,22 +5,13 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        private float _aspect;
-
-        public float fieldOfView { get; set; } = 60f;
+        public float fieldOfView { get; } = 60f;
         public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
+        public float orthographicSize { get; } = 5f;
+        public float nearClipPlane { get; } = 0.3f;
+        public float farClipPlane { get; } = 1000f;
 
-        // Screen.width / Screen.height unless set.
-        public float aspect
-        {
-            get => _aspect > 0f ? _aspect : (float)Screen.width / Screen.height;
-            set => _aspect = value;
-        }
+        public float aspect => (float)Screen.width / Screen.height;
 
         // The enabled camera on an active object tagged "MainCamera".
         public static Camera main

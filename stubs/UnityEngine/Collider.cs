@@ -4,8 +4,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody => GetComponent<Rigidbody>();
 
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.one);
     }

@@ -7,15 +7,10 @@ namespace UnityEngine
         public Collision(GameObject other, Vector3 relativeVelocity)
         {
             gameObject = other;
-            collider = other.GetComponent<Collider>();
-            rigidbody = other.GetComponent<Rigidbody>();
             this.relativeVelocity = relativeVelocity;
         }
 
         public GameObject gameObject { get; }
-        public Collider collider { get; }
-        public Rigidbody rigidbody { get; }
-        public Transform transform => gameObject.transform;
         public Vector3 relativeVelocity { get; }
     }
 }

@@ -10,8 +10,6 @@ namespace UnityEngine
         public GameObject gameObject => _gameObject;
         public Transform transform => _gameObject != null ? _gameObject.transform : null;
 
-        public string tag { get => _gameObject.tag; set => _gameObject.tag = value; }
-
         public override string name
         {
             get => _gameObject != null ? _gameObject.name : base.name;
@@ -31,8 +29,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
         public Component[] GetComponents(Type type) { return _gameObject.GetComponents(type); }
-        public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
-        public bool CompareTag(string value) { return _gameObject.CompareTag(value); }
 
         public void SendMessage(string methodName, object value = null,
             SendMessageOptions options = SendMessageOptions.RequireReceiver)

@@ -6,8 +6,7 @@ namespace UnityEngine
 {
     public enum SendMessageOptions
     {
-        RequireReceiver,
-        DontRequireReceiver
+        RequireReceiver
     }
 
     public sealed class GameObject : Object
@@ -27,14 +26,7 @@ namespace UnityEngine
             Engine.Objects.Add(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var type in components)
-                AddComponent(type);
-        }
-
         public Transform transform => _transform;
-        public GameObject gameObject => this;
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
         public bool activeSelf => _activeSelf;
@@ -56,8 +48,6 @@ namespace UnityEngine
             Engine.Wake(this);
         }
 
-        public bool CompareTag(string value) { return tag == value; }
-
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
@@ -72,11 +62,8 @@ namespace UnityEngine
             {
                 foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 {
-                    foreach (var required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-                    {
-                        if (required != null && GetComponent(required) == null)
-                            AddComponent(required);
-                    }
+                    if (require.m_Type0 != null && GetComponent(require.m_Type0) == null)
+                        AddComponent(require.m_Type0);
                 }
             }
             var component = (Component)Activator.CreateInstance(componentType, true);
@@ -92,7 +79,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return _components.Find(type.IsInstanceOfType); }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component[] GetComponents(Type type) { return _components.FindAll(type.IsInstanceOfType).ToArray(); }
-        public T[] GetComponents<T>() { return Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c); }
 
         // Active objects only, by name.
         public static GameObject Find(string name)

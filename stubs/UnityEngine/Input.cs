@@ -6,10 +6,7 @@ namespace UnityEngine
     public enum TouchPhase
     {
         Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Moved
     }
 
     public struct Touch
@@ -17,8 +14,6 @@ namespace UnityEngine
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -30,13 +25,11 @@ namespace UnityEngine
         private static HashSet<KeyCode> _nextKeys = new HashSet<KeyCode>();
 
         public static Touch[] touches => (Touch[])_touches.Clone();
-        public static int touchCount => _touches.Length;
 
         public static Touch GetTouch(int index) { return _touches[index]; }
 
         // A key the host presses is down (and held) for that one frame.
         public static bool GetKeyDown(KeyCode key) { return _keys.Contains(key); }
-        public static bool GetKey(KeyCode key) { return _keys.Contains(key); }
         internal static void SetNext(Touch[] touches) { _nextTouches = touches ?? new Touch[0]; }
         internal static void PressNext(KeyCode key) { _nextKeys.Add(key); }
 

@@ -15,9 +15,7 @@ namespace UnityEngine
             _names[5] = "UI";
         }
 
-        public int value { get => _mask; set => _mask = value; }
-
-        public static implicit operator int(LayerMask mask) { return mask._mask; }
+        public int value => _mask;
 
         public static implicit operator LayerMask(int intVal)
         {
@@ -28,20 +26,6 @@ namespace UnityEngine
         public static int NameToLayer(string layerName)
         {
             return string.IsNullOrEmpty(layerName) ? -1 : System.Array.IndexOf(_names, layerName);
-        }
-
-        public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? _names[layer] ?? "" : ""; }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (var layerName in layerNames)
-            {
-                int layer = NameToLayer(layerName);
-                if (layer >= 0)
-                    mask |= 1 << layer;
-            }
-            return mask;
         }
 
         internal static void Register(string name, int layer) { _names[layer] = name; }

@@ -8,15 +8,6 @@ namespace UnityEngine
         private readonly Dictionary<string, Vector4> _vectors = new Dictionary<string, Vector4>();
         private readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
 
-        public Material() { }
-
-        public Material(Material source)
-        {
-            name = source.name;
-            _vectors = new Dictionary<string, Vector4>(source._vectors);
-            _floats = new Dictionary<string, float>(source._floats);
-        }
-
         public void SetVector(string name, Vector4 value) { _vectors[name] = value; }
 
         public Vector4 GetVector(string name)
@@ -32,7 +23,5 @@ namespace UnityEngine
             float value;
             return _floats.TryGetValue(name, out value) ? value : 0f;
         }
-
-        public bool HasProperty(string name) { return _vectors.ContainsKey(name) || _floats.ContainsKey(name); }
     }
 }

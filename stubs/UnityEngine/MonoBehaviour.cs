@@ -68,12 +68,6 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-                routine.Stop();
-        }
-
         public void StopAllCoroutines()
         {
             foreach (var coroutine in _coroutines.ToArray())

@@ -37,10 +37,8 @@ namespace UnityEngine
 
         // Deferred to the end of the frame; outside a frame (test code) it takes effect at once.
         public static void Destroy(Object obj) { Engine.Destroy(obj, false); }
-        public static void DestroyImmediate(Object obj) { Engine.Destroy(obj, true); }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
-        public static Object Instantiate(Object original) { return Engine.Clone(original); }
 
         // Live GameObjects and their components, on active and inactive objects alike.
         public static Object[] FindObjectsOfTypeAll(Type type) { return Engine.FindAll(type, false).ToArray(); }

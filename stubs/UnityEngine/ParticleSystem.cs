@@ -4,7 +4,6 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public bool isStopped => !isPlaying;
         // Every particle emitted so far, by Emit.
         public int particleCount { get; private set; }
         public void Emit(int count) { particleCount += count; }

@@ -5,15 +5,12 @@ namespace UnityEngine
     {
         public Collider collider { get; set; }
         public Vector3 point { get; set; }
-        public float distance { get; set; }
-        public Transform transform => collider != null ? collider.transform : null;
     }
 
     public static class Physics
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo,
             float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
@@ -41,7 +38,7 @@ namespace UnityEngine
                     if (!box.Contains(ray.origin) && box.IntersectRay(ray, out distance) && distance <= maxDistance)
                     {
                         maxDistance = distance;
-                        hitInfo = new RaycastHit { collider = collider, distance = distance, point = ray.GetPoint(distance) };
+                        hitInfo = new RaycastHit { collider = collider, point = ray.GetPoint(distance) };
                     }
                 }
             }

@@ -64,7 +64,6 @@ namespace UnityEngine
             Data.Strings.Remove(key);
         }
 
-        public static void DeleteAll() { _store = new Store(); }
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Data, _options)); }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Quaternion, rotations as Unity defines them (left-handed, Euler order Z, X, Y).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -54,10 +53,6 @@ namespace UnityEngine
                     az = 0;
                 }
                 return new Vector3(WrapDegrees(ax), WrapDegrees(ay), WrapDegrees(az));
-            }
-            set
-            {
-                this = Euler(value);
             }
         }
 
@@ -226,19 +221,11 @@ namespace UnityEngine
             return v + t * q.w + Vector3.Cross(u, t);
         }
 
-        public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
-        public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-
         public override bool Equals(object other)
         {
             return other is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
         }
 
         public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
-        }
     }
 }

@@ -24,33 +24,5 @@ namespace UnityEngine
         {
             return min + (max - min) * value;
         }
-
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                Vector3 point;
-                do
-                {
-                    point = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-                }
-                while (point.sqrMagnitude > 1f);
-                return point;
-            }
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                Vector2 point;
-                do
-                {
-                    point = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-                }
-                while (point.sqrMagnitude > 1f);
-                return point;
-            }
-        }
     }
 }

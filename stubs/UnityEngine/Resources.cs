@@ -43,11 +43,6 @@ namespace UnityEngine
             return asset;
         }
 
-        public static T Load<T>(string path) where T : Object
-        {
-            return Load(path) as T;
-        }
-
         private static Type FindType(string name)
         {
             foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
@@ -60,11 +55,6 @@ namespace UnityEngine
         }
 
         public static Object[] FindObjectsOfTypeAll(Type type) { return Object.FindObjectsOfTypeAll(type); }
-
-        public static T[] FindObjectsOfTypeAll<T>() where T : Object
-        {
-            return Array.ConvertAll(Object.FindObjectsOfTypeAll(typeof(T)), o => (T)o);
-        }
 
         // Done at the end of the frame.
         public static AsyncOperation UnloadUnusedAssets() { return Engine.RequestUnload(); }

@@ -1,9 +1,7 @@
-// Stand-in for the Unity engine: Texture, an image of a size.
+// Stand-in for the Unity engine: Texture, an image (its size is not kept).
 namespace UnityEngine
 {
     public class Texture : Object
     {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
     }
 }

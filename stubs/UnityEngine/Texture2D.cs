@@ -1,19 +1,11 @@
-// Stand-in for the Unity engine: Texture2D, a texture whose pixels are kept in memory.
+// Stand-in for the Unity engine: Texture2D, a texture that draws nothing (its pixels are not kept).
 namespace UnityEngine
 {
     public class Texture2D : Texture
     {
-        private readonly Color[] _pixels;
+        public Texture2D(int width, int height) { }
 
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-            _pixels = new Color[width * height];
-        }
-
-        public void SetPixel(int x, int y, Color color) { _pixels[y * width + x] = color; }
-        public Color GetPixel(int x, int y) { return _pixels[y * width + x]; }
+        public void SetPixel(int x, int y, Color color) { }
 
         public void Apply() { }
     }

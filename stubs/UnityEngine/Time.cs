@@ -7,19 +7,14 @@ namespace UnityEngine
         private static float _deltaTime;
         private static double _time;
         private static double _fixedTime;
-        private static double _unscaledTime;
         private static double _levelTime;
         internal static bool _inFixedUpdate;
 
         // Inside FixedUpdate this is the fixed step, as in the engine.
         public static float deltaTime => _inFixedUpdate ? fixedDeltaTime : _deltaTime;
         public static float unscaledDeltaTime { get; private set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float time => (float)_time;
+        public static float fixedDeltaTime { get; } = 0.02f;
         public static double timeAsDouble => _time;
-        public static float fixedTime => (float)_fixedTime;
-        public static float unscaledTime => (float)_unscaledTime;
-        public static float realtimeSinceStartup => (float)_unscaledTime;
         public static float timeSinceLevelLoad => (float)_levelTime;
         public static int frameCount { get; private set; }
 
@@ -30,7 +25,6 @@ namespace UnityEngine
             frameCount++;
             unscaledDeltaTime = unscaledDelta;
             _deltaTime = unscaledDelta * _timeScale;
-            _unscaledTime += unscaledDelta;
             _time += _deltaTime;
             _levelTime += _deltaTime;
         }

@@ -35,19 +35,14 @@ namespace UnityEngine
             set => _localRotation = Quaternion.Euler(value);
         }
 
-        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
 
         public Transform parent { get => _parent; set => SetParent(value, true); }
 
-        public Transform root => _parent == null ? this : _parent.root;
-        public int childCount => _children.Count;
-
         public Transform GetChild(int index) { return _children[index]; }
-        public Transform Find(string childName) { return _children.Find(c => c.name == childName); }
-        public void SetParent(Transform newParent) { SetParent(newParent, true); }
 
         // With worldPositionStays the world pose is kept, otherwise the local one. The object's
         // active state follows its new parent.
