@@ -36,12 +36,17 @@ public class MasterAudioSource : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts the clip from its beginning; with loop it keeps going until another clip is played.
+    /// Starts the clip, or leaves it going when the source already plays it; restart starts it from
+    /// its beginning even then. Looping is the caller's to set on Source.
     /// </summary>
-    public void Play(AudioClip clip, bool loop)
+    public void Play(AudioClip clip, bool restart)
     {
+        if (!restart && Playing && Source.clip == clip)
+        {
+            return;
+        }
+
         Source.clip = clip;
-        Source.loop = loop;
         Source.Play();
     }
 }

@@ -69,7 +69,7 @@ public class PlayerHealthController : MonoBehaviour
 				}
 				else
 				{
-					if (Source.Playing == false || Source.Source.clip != RegenerateSound)
+					if (Source.Playing == false)
 					{
 						Source.Play(RegenerateSound, true);
 					}

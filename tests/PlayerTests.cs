@@ -33,11 +33,12 @@ public class PlayerTests : GameTest
         Assert.Equal(70, health.CurrentHealth);
         Assert.True(health.Source.Playing && health.Source.Source.clip == health.DamagedSound);
         Assert.InRange(health.DamageSprite.color.a, 0.29f, 0.31f);
-        Run(1.1f);
+        Run(1.5f);
         Assert.InRange(health.CurrentHealth, 75, 85);
         var regenerating = health.Source.Source.clip;
         Run(3);
         Assert.Equal(100, health.CurrentHealth);
+        Assert.False(health.Source.Playing);
 
         health.Kill();
         Assert.False(player.MoveJoystick.gameObject.activeSelf);
@@ -167,6 +168,8 @@ public class PlayerTests : GameTest
             s.Head.rotation = Quaternion.Euler(0, 160, 0);
             s.VisibleMask = -1;
             s.PlayerHealth = player.GetComponent<PlayerHealthController>();
+            s.gameObject.AddComponent<MasterAudioSource>();
+            s.SeePlayer = Clip(2);
         });
         Run(0.5f);
         Assert.False(s.PlayerVisible);
@@ -175,6 +178,7 @@ public class PlayerTests : GameTest
         Assert.True(s.PlayerVisible);
         Assert.InRange(s.PlayerHealth.CurrentHealth, 89, 91);
         Assert.Equal(90, s.transform.eulerAngles.y, 0);
+        Assert.True(s.GetComponent<MasterAudioSource>().Source.time > 0.9f);
         player.transform.position = new Vector3(0, 0, -30);
         Run(4.9f);
         Assert.True(s.PlayerVisible);

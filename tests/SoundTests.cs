@@ -130,14 +130,16 @@ public class SoundTests : GameTest
 
         var clip = Clip(1);
         var source = animation.GetComponent<MasterAudioSource>();
-        source.Play(clip, true);
-        Run(2.5f);
-        Assert.True(source.Playing);
         animation.PlaySound(clip);
-        Assert.Same(clip, source.Source.clip);
-        Assert.True(source.Playing);
-        Run(1.1f);
+        Run(0.6f);
+        animation.PlaySound(clip);
+        Run(0.5f);
         Assert.False(source.Playing);
+        source.Play(clip);
+        Run(0.6f);
+        source.Play(clip, true);
+        Run(0.5f);
+        Assert.True(source.Playing);
     }
 
     [Fact]
