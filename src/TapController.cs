@@ -62,8 +62,8 @@ public class TapController : MonoBehaviour
 
         foreach (var touch in Input.touches)
         {
-            // The joystick's own touch neither clicks nor turns.
-            if (MoveJoystick.IsPressed && touch.fingerId == MoveJoystick.lastTouchId)
+            // No touch clicks or turns while paused, nor the joystick's own touch from its press on.
+            if (TimeExtension.Paused || MoveJoystick.IsPressed && touch.fingerId == MoveJoystick.uiItem.Touch.fingerId)
             {
                 continue;
             }

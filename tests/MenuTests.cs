@@ -406,8 +406,11 @@ public class MenuTests : GameTest
     {
         PlayerPrefs.SetInt("CollectableItem_d1", 1);
         GameplayPauseController menu = null;
+        OnPickupTrigger doll = null;
         Load(() =>
         {
+            MakePlayer();
+            doll = Make<BoxCollider>("Doll", new Vector3(0, 1.6f, 2)).gameObject.AddComponent<OnPickupTrigger>();
             Make<ShowTextAction>().gameObject.AddComponent<tk2dTextMesh>();
             Make<GlobalChanceController>().TaskTextPerStage = new[] { "_findKey" };
             menu = Make<GameplayPauseController>();
@@ -430,10 +433,16 @@ public class MenuTests : GameTest
         Assert.Equal("key1", menu.Renderer.Sprites[0].CurrentSprite.name);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(AudioListener.pause);
+        Tap(doll.transform.position);
+        Host.SetTouches(new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(10, 5) });
+        Host.Frame();
+        Assert.True(doll.gameObject.activeSelf && Camera.main.transform.eulerAngles == Vector3.zero);
         menu.Resume.uiItem.Click();
         Assert.True(menu.Hidden);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(AudioListener.pause);
+        Tap(doll.transform.position);
+        Assert.False(doll.gameObject.activeSelf);
 
         Escape();
         Assert.False(menu.Hidden);

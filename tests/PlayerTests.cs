@@ -104,11 +104,14 @@ public class PlayerTests : GameTest
         Assert.False(steps.StepsSource.Playing);
 
         var point = new Vector3(1280, 360, 1);
-        stick.uiItem.Press(new tk2dUITouch { position = point });
+        var box = Make<BoxCollider>("Box", Camera.main.ScreenToWorldPoint(point + Vector3.forward)).gameObject.AddComponent<OnPickupTrigger>();
+        stick.uiItem.Press(new tk2dUITouch { position = point, fingerId = 5 });
+        Host.SetTouches(new Touch { fingerId = 5, position = point, phase = TouchPhase.Began });
         Assert.Equal(Camera.main.ScreenToWorldPoint(point), stick.Parent.transform.position);
         Run(1);
         Assert.Equal(new Vector2(1, 0), stick.GetPosition());
         Assert.Equal(2, Camera.main.transform.position.x, 1);
+        Assert.True(box.gameObject.activeSelf);
         steps.PlayStepSound();
         Assert.True(steps.StepsSource.Playing && steps.StepsSource.Source.clip == gravel);
         stick.uiItem.Release();
