@@ -135,15 +135,17 @@ public class GameTrigger: MonoBehaviour, IUniversalAction, ISaveable, IGameActio
             {
                 float triggerChanceConstant = 0.0f;;
                 
-                // CurrentStage starts at -1 until StartStage runs; a negative index here would
-                // throw, so this relies on the controller's Start having run first.
-                if(TriggerChanceConstants.Count <= GlobalChanceController.CurrentStage)
+                // Time mode ignores stages and reads the first chance, as the curve branch does.
+                // Otherwise CurrentStage starts at -1 until StartStage runs; a negative index here
+                // would throw, so this relies on the controller's Start having run first.
+                int stage = TemporaryInformation.TimeMode ? 0 : GlobalChanceController.CurrentStage;
+                if(TriggerChanceConstants.Count <= stage)
                 {
                    triggerChanceConstant = 1.0f;
                 }
                 else
                 {
-                    triggerChanceConstant = TriggerChanceConstants[GlobalChanceController.CurrentStage];
+                    triggerChanceConstant = TriggerChanceConstants[stage];
                 }
 
                 float chance = UnityEngine.Random.Range(0.0f, 1.0f);

@@ -53,6 +53,7 @@ public class ItemsRenderer : MonoBehaviour, ISaveable
 		for (var i = 0; i < Sprites.Length; i++)
 		{
 			Sprites[i].color = Color.clear;
+			_descriptions[i] = string.Empty;
 		}
 
 		var names = new List<string>();

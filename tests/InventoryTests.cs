@@ -48,6 +48,14 @@ public class InventoryTests : GameTest
         Assert.Equal("_key2Description", renderer.Description.text);
         renderer.Sprites[1].GetComponent<tk2dUIItem>().Click();
         Assert.Equal(string.Empty, renderer.Description.text);
+
+        // A slot emptied since its item was spent shows no description.
+        PlayerInventory.Inventory.AddItem("Canister");
+        renderer.Render();
+        PlayerInventory.Inventory.UseItem("Canister");
+        renderer.Render();
+        renderer.Sprites[1].GetComponent<tk2dUIItem>().Click();
+        Assert.Equal(string.Empty, renderer.Description.text);
     }
 
     [Fact]

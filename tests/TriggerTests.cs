@@ -189,6 +189,13 @@ public class TriggerTests : GameTest
         Assert.Equal(5, PlayerInformation.SharedInformation.CurrentStage);
         Run(20);
         Assert.Equal(0.5f, GlobalChanceController.CurrentMultiplier, 2);
+        // Per-stage chances read the first one.
+        var giver = Giver<GameTrigger>();
+        giver.TriggerType = TriggerType.ConstantChanse;
+        giver.ChancePerStage = true;
+        giver.TriggerChanceConstants = new List<float> { 4, 0 };
+        giver.Invoke();
+        Assert.Equal(1, Keys);
     }
 
     [Fact]
