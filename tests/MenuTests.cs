@@ -35,7 +35,7 @@ public class MenuTests : GameTest
 
     private static PurchasableItem Product(string chapter, string price = "$1.99")
     {
-        return new PurchasableItem { Id = "com.cysanex.horror." + chapter, localizedPriceString = price, priceInLocalCurrency = 1.99m, isoCurrencySymbol = "USD", localizedTitle = "_" + chapter };
+        return new PurchasableItem { Id = "com.cysanex.horror." + chapter, localizedPriceString = price, localizedPrice = 1.99m, priceInLocalCurrency = 1.99m, isoCurrencySymbol = "USD", localizedTitle = "_" + chapter };
     }
 
     /// <summary>
@@ -286,7 +286,7 @@ public class MenuTests : GameTest
     [Fact]
     public void UnlockerSceneLoadsTheHeldLevelOnlyForItsOwnProduct()
     {
-        Unibiller.Initialise(Product("chapter1"), Product("chapter2", null));
+        Unibiller.Initialise(Product("chapter1", null), Product("chapter2", null));
         TemporaryInformation.PostUnlockLevelName = "Intro2";
         UnlockerSceneController scene = null;
         UnlockableObjectController offer = null;
@@ -305,7 +305,7 @@ public class MenuTests : GameTest
             offer.Description = Text();
         };
         Load(build, "UnlockerScene");
-        Assert.Equal("$1.99", scene.Price.text);
+        Assert.Equal(1.99m.ToString(), scene.Price.text);
         Assert.Equal("_mansionDescription", scene.Description.text);
         offer.Init("chapter2");
         Assert.Equal("1.99 USD", offer.Price.text);

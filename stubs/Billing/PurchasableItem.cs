@@ -5,6 +5,6 @@ public class PurchasableItem
     public string localizedPriceString { get; set; }
     public string localizedTitle { get; set; }
     public string isoCurrencySymbol { get; set; }
-    public decimal localizedPrice { get; }
+    public decimal localizedPrice { get; set; }
     public decimal priceInLocalCurrency { get; set; }
 }

@@ -10,17 +10,12 @@ public class tk2dCamera : MonoBehaviour
         get { return GetComponent<Camera>(); }
     }
 
-    // The view in world units around the camera: from the orthographic size and aspect, or the
-    // screen in pixels when the camera is not orthographic.
+    // The view in world units around the orthographic camera, from its size and aspect.
     public Rect ScreenExtents
     {
         get
         {
             var cam = ScreenCamera;
-            if (!cam || !cam.orthographic)
-            {
-                return new Rect(0f, 0f, Screen.width, Screen.height);
-            }
             var height = cam.orthographicSize * 2f;
             var width = height * cam.aspect;
             return new Rect(-width / 2f, -height / 2f, width, height);

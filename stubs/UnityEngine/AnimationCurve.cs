@@ -1,26 +1,18 @@
-// Stand-in for the Unity engine: AnimationCurve and Keyframe, Hermite curves as Unity evaluates them.
+// Stand-in for the Unity engine: AnimationCurve and Keyframe, smooth between keys with flat tangents.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public struct Keyframe
     {
-        public Keyframe(float time, float value) : this(time, value, 0f, 0f)
-        {
-        }
-
-        public Keyframe(float time, float value, float inTangent, float outTangent)
+        public Keyframe(float time, float value)
         {
             this.time = time;
             this.value = value;
-            this.inTangent = inTangent;
-            this.outTangent = outTangent;
         }
 
         public float time { get; set; }
         public float value { get; set; }
-        public float inTangent { get; set; }
-        public float outTangent { get; set; }
     }
 
     public class AnimationCurve
@@ -75,15 +67,9 @@ namespace UnityEngine
                 i++;
             }
             Keyframe k0 = _keys[i - 1], k1 = _keys[i];
-            if (float.IsInfinity(k0.outTangent) || float.IsInfinity(k1.inTangent))
-            {
-                return k0.value;
-            }
-            float dt = k1.time - k0.time;
-            float s = (time - k0.time) / dt;
+            float s = (time - k0.time) / (k1.time - k0.time);
             float s2 = s * s, s3 = s2 * s;
-            return (2f * s3 - 3f * s2 + 1f) * k0.value + (s3 - 2f * s2 + s) * k0.outTangent * dt
-                + (-2f * s3 + 3f * s2) * k1.value + (s3 - s2) * k1.inTangent * dt;
+            return (2f * s3 - 3f * s2 + 1f) * k0.value + (-2f * s3 + 3f * s2) * k1.value;
         }
     }
 }

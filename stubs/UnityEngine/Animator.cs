@@ -27,7 +27,7 @@ namespace UnityEngine
             return _parameters.TryGetValue(name, out value) && value is float ? (float)value : 0f;
         }
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        public void Play(string stateName)
         {
         }
     }

@@ -13,9 +13,9 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0;
+        public Type ComponentType;
 
-        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        public RequireComponent(Type requiredComponent) { ComponentType = requiredComponent; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -41,14 +41,13 @@ namespace UnityEngine
             }
         }
 
-        // x, y in pixels; z is the distance in front of the camera.
+        // x, y in pixels; z is the distance in front of the (perspective) camera.
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
             Vector2 half = HalfExtents;
-            float scale = orthographic ? 1f : local.z;
-            return new Vector3((local.x / (half.x * scale) + 1f) * 0.5f * Screen.width,
-                (local.y / (half.y * scale) + 1f) * 0.5f * Screen.height, local.z);
+            return new Vector3((local.x / (half.x * local.z) + 1f) * 0.5f * Screen.width,
+                (local.y / (half.y * local.z) + 1f) * 0.5f * Screen.height, local.z);
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
@@ -60,12 +59,11 @@ namespace UnityEngine
             return transform.position + transform.rotation * local;
         }
 
-        // From the near plane through the screen point.
+        // From the near plane of the perspective camera through the screen point.
         public Ray ScreenPointToRay(Vector3 position)
         {
             Vector3 origin = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-            Vector3 direction = orthographic ? transform.forward : origin - transform.position;
-            return new Ray(origin, direction);
+            return new Ray(origin, origin - transform.position);
         }
     }
 }

@@ -30,10 +30,9 @@ namespace UnityEngine
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
         public Component[] GetComponents(Type type) { return _gameObject.GetComponents(type); }
 
-        public void SendMessage(string methodName, object value = null,
-            SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        public void SendMessage(string methodName, object value)
         {
-            _gameObject.SendMessage(methodName, value, options);
+            _gameObject.SendMessage(methodName, value);
         }
 
         // Scripts override this to catch up with their object's state (Awake, OnEnable, OnDisable).

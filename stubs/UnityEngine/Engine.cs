@@ -208,16 +208,8 @@ namespace UnityEngine
 
         // ---- copying (Instantiate) ----
 
-        internal static Object Clone(Object original)
+        internal static GameObject Clone(GameObject go)
         {
-            var component = original as Component;
-            var go = component != null ? component.gameObject : original as GameObject;
-            if (go == null)
-            {
-                var copy = original.ShallowCopy();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject root;
             Suspended++;
@@ -240,7 +232,7 @@ namespace UnityEngine
                 Suspended--;
             }
             Wake(root);
-            return (Object)map[original];
+            return root;
         }
 
         private static GameObject CopyTree(GameObject source, Transform parent, Dictionary<object, object> map)

@@ -4,11 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions
-    {
-        RequireReceiver
-    }
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> _components = new List<Component>();
@@ -62,8 +57,8 @@ namespace UnityEngine
             {
                 foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 {
-                    if (require.m_Type0 != null && GetComponent(require.m_Type0) == null)
-                        AddComponent(require.m_Type0);
+                    if (require.ComponentType != null && GetComponent(require.ComponentType) == null)
+                        AddComponent(require.ComponentType);
                 }
             }
             var component = (Component)Activator.CreateInstance(componentType, true);
@@ -87,8 +82,7 @@ namespace UnityEngine
         }
 
         // Every script on the object receives it (disabled ones too); inactive objects receive nothing.
-        public void SendMessage(string methodName, object value = null,
-            SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        public void SendMessage(string methodName, object value)
         {
             bool received = false;
             if (activeInHierarchy)
@@ -100,7 +94,7 @@ namespace UnityEngine
                         received |= Engine.Send(behaviour, methodName, value);
                 }
             }
-            if (!received && options == SendMessageOptions.RequireReceiver)
+            if (!received)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: GeometryUtility, a camera's view frustum and the box test against it.
+// Stand-in for the Unity engine: GeometryUtility, a perspective camera's view frustum and the box test against it.
 using System;
 
 namespace UnityEngine
@@ -12,20 +12,10 @@ namespace UnityEngine
             Vector3 position = t.position, forward = t.forward, right = t.right, up = t.up;
             Vector2 half = camera.HalfExtents;
             var planes = new Plane[6];
-            if (camera.orthographic)
-            {
-                planes[0] = new Plane(right, position - right * half.x);
-                planes[1] = new Plane(-right, position + right * half.x);
-                planes[2] = new Plane(up, position - up * half.y);
-                planes[3] = new Plane(-up, position + up * half.y);
-            }
-            else
-            {
-                planes[0] = new Plane(right + forward * half.x, position);
-                planes[1] = new Plane(-right + forward * half.x, position);
-                planes[2] = new Plane(up + forward * half.y, position);
-                planes[3] = new Plane(-up + forward * half.y, position);
-            }
+            planes[0] = new Plane(right + forward * half.x, position);
+            planes[1] = new Plane(-right + forward * half.x, position);
+            planes[2] = new Plane(up + forward * half.y, position);
+            planes[3] = new Plane(-up + forward * half.y, position);
             planes[4] = new Plane(forward, position + forward * camera.nearClipPlane);
             planes[5] = new Plane(-forward, position + forward * camera.farClipPlane);
             return planes;

@@ -1,19 +1,10 @@
-// Stand-in for the Unity engine: LayerMask, a bit per layer, and the layer names (built-in and host-registered).
+// Stand-in for the Unity engine: LayerMask, a bit per layer, and the layer names the host registers.
 namespace UnityEngine
 {
     public struct LayerMask
     {
         private static readonly string[] _names = new string[32];
         private int _mask;
-
-        static LayerMask()
-        {
-            _names[0] = "Default";
-            _names[1] = "TransparentFX";
-            _names[2] = "Ignore Raycast";
-            _names[4] = "Water";
-            _names[5] = "UI";
-        }
 
         public int value => _mask;
 

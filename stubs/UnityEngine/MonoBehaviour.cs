@@ -34,9 +34,8 @@ namespace UnityEngine
 
         // Runs the body at once up to its first yield.
         public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
             var method = Engine.FindMethod(GetType(), methodName);
             if (method == null || !typeof(IEnumerator).IsAssignableFrom(method.ReturnType))
@@ -44,7 +43,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            var routine = (IEnumerator)method.Invoke(this, method.GetParameters().Length == 0 ? null : new[] { value });
+            var routine = (IEnumerator)method.Invoke(this, null);
             return StartCoroutine(routine, methodName);
         }
 

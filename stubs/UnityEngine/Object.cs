@@ -33,12 +33,11 @@ namespace UnityEngine
 
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-        internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 
         // Deferred to the end of the frame; outside a frame (test code) it takes effect at once.
         public static void Destroy(Object obj) { Engine.Destroy(obj, false); }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)(Object)Engine.Clone(original as GameObject); }
 
         // Live GameObjects and their components, on active and inactive objects alike.
         public static Object[] FindObjectsOfTypeAll(Type type) { return Engine.FindAll(type, false).ToArray(); }

@@ -8,25 +8,23 @@ namespace UnityEngine
         public int particleCount { get; private set; }
         public void Emit(int count) { particleCount += count; }
 
-        public void Play(bool withChildren = true)
+        // The callers always include the children.
+        public void Play(bool withChildren)
         {
-            SetPlaying(transform, true, withChildren);
+            SetPlaying(transform, true);
         }
 
-        public void Stop(bool withChildren = true)
+        public void Stop(bool withChildren)
         {
-            SetPlaying(transform, false, withChildren);
+            SetPlaying(transform, false);
         }
 
-        private static void SetPlaying(Transform t, bool playing, bool withChildren)
+        private static void SetPlaying(Transform t, bool playing)
         {
             foreach (ParticleSystem system in t.GetComponents(typeof(ParticleSystem)))
                 system.isPlaying = playing;
-            if (withChildren)
-            {
-                foreach (var child in t._children)
-                    SetPlaying(child, playing, true);
-            }
+            foreach (var child in t._children)
+                SetPlaying(child, playing);
         }
     }
 }

@@ -40,13 +40,12 @@ namespace UnityEngine
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
 
-        public Transform parent { get => _parent; set => SetParent(value, true); }
+        public Transform parent { get => _parent; set => SetParent(value); }
 
         public Transform GetChild(int index) { return _children[index]; }
 
-        // With worldPositionStays the world pose is kept, otherwise the local one. The object's
-        // active state follows its new parent.
-        public void SetParent(Transform newParent, bool worldPositionStays)
+        // The world pose is kept. The object's active state follows its new parent.
+        private void SetParent(Transform newParent)
         {
             if (ReferenceEquals(newParent, _parent))
                 return;
@@ -57,11 +56,8 @@ namespace UnityEngine
             _parent = newParent;
             if (newParent != null)
                 newParent._children.Add(this);
-            if (worldPositionStays)
-            {
-                position = worldPosition;
-                rotation = worldRotation;
-            }
+            position = worldPosition;
+            rotation = worldRotation;
             Engine.Wake(gameObject);
         }
     }
