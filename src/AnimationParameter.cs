@@ -28,10 +28,11 @@ public class AnimationVariable
     public VariableType Type;
 
     /// <summary>
-    /// Unity does not serialize fields of type object, so this value is not kept with the scene.
+    /// A float, so Unity keeps it with the scene; Bool entries read non-zero as true and Int entries
+    /// take its whole part.
     /// </summary>
     [SerializeField]
-    public object Value;
+    public float Value;
 
     [System.NonSerialized]
     public bool ShowInInspector = false;

@@ -27,9 +27,7 @@ class AnimationVariableController : MonoBehaviour, IUniversalAction, IGameAction
             switch (variable.Type)
             {
                 case VariableType.Bool:
-                    // Unboxing casts need the exact boxed type. An int stored in a Float entry
-                    // throws InvalidCastException.
-                    _animator.SetBool(variable.Name, (bool)variable.Value);
+                    _animator.SetBool(variable.Name, variable.Value != 0);
                     break;
                 case VariableType.Int:
                     _animator.SetInteger(variable.Name, (int)variable.Value);

@@ -22,14 +22,13 @@ public class FurnanceController : MonoBehaviour, IClickable
 
     public void Click()
     {
-        // If any required item is missing, nothing is consumed and the furnace stays openable.
-        if(!PlayerInventory.Inventory.HasItems(Items))
+        // If any required item is missing, or the furnace already opened, nothing is consumed.
+        if(!_canOpen || !PlayerInventory.Inventory.HasItems(Items))
         {
             return;
         }
 
-        // Items are used up on every click that passes the check. Only the first such click fires
-        // the trigger and sound.
+        // Items are used up on the click that passes the check, which fires the trigger and sound.
         for (int i = 0; i < Items.Length; i++)
         {
             PlayerInventory.Inventory.UseItem(Items[i]);

@@ -74,9 +74,8 @@ public class GameTrigger: MonoBehaviour, IUniversalAction, ISaveable, IGameActio
 
     public virtual void Invoke()
     {
-        // Cooldown applies even when NeedCooldown is false; with Cooldown 0 the difference is
-        // never below it, so nothing is blocked.
-        if(Time.timeSinceLevelLoad - _triggerTime < Cooldown)
+        // Cooldown applies only when NeedCooldown is set.
+        if(NeedCooldown && Time.timeSinceLevelLoad - _triggerTime < Cooldown)
         {
             return;
         }
@@ -136,10 +135,10 @@ public class GameTrigger: MonoBehaviour, IUniversalAction, ISaveable, IGameActio
                 float triggerChanceConstant = 0.0f;;
                 
                 // Time mode ignores stages and reads the first chance, as the curve branch does.
-                // Otherwise CurrentStage starts at -1 until StartStage runs; a negative index here
-                // would throw, so this relies on the controller's Start having run first.
+                // Otherwise CurrentStage is -1 until the controller's Start runs, which rolls 1.0
+                // as a stage past the list does.
                 int stage = TemporaryInformation.TimeMode ? 0 : GlobalChanceController.CurrentStage;
-                if(TriggerChanceConstants.Count <= stage)
+                if(stage < 0 || TriggerChanceConstants.Count <= stage)
                 {
                    triggerChanceConstant = 1.0f;
                 }
@@ -195,7 +194,7 @@ public class GameTrigger: MonoBehaviour, IUniversalAction, ISaveable, IGameActio
                 return TriggerChanceCurves[0].ChanceCurve.Evaluate(t);
             }
 
-            if (GlobalChanceController.CurrentStage >= TriggerChanceCurves.Count)
+            if (GlobalChanceController.CurrentStage < 0 || GlobalChanceController.CurrentStage >= TriggerChanceCurves.Count)
             {
                 return 1.0f;
             }
@@ -448,7 +447,7 @@ public class GlobalChanceController: MonoBehaviour, IUniversalAction, ISaveable,
             return GlobalChances[0].ChanceCurve.Evaluate(t);
         }
 
-        if (_currentStage >= GlobalChances.Length)
+        if (_currentStage < 0 || _currentStage >= GlobalChances.Length)
         {
             return 1.0f;
         }

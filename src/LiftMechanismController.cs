@@ -33,12 +33,12 @@ public class LiftMechanismController : MonoBehaviour, IClickable
 
     public void Click()
     {
-        if (!PlayerInventory.Inventory.HasItems(Items))
+        // Once the lift has opened, later clicks spend nothing.
+        if (!_canOpen || !PlayerInventory.Inventory.HasItems(Items))
         {
             return;
         }
 
-        // Items are spent on every click that has them, even after the lift already opened.
         for (int i = 0; i < Items.Length; ++i)
         {
             PlayerInventory.Inventory.UseItem(Items[i]);

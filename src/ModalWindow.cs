@@ -7,6 +7,7 @@ public class ModalWindow : Window
 
     public override void ShowWindow(bool addToStack = true)
     {
+        _onClose = null;
         Debug.Log("Open " + gameObject.name);
         ShowModalWindow(_showedPos);
         // Started by name because CloseWindow stops it with the string overload, which only

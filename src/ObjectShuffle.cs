@@ -24,6 +24,10 @@ class ObjectShuffle : MonoBehaviour
 			// regardless of Count.
 			if (o.Object.activeInHierarchy)
 			{
+				if (index >= Points.Length)
+				{
+					return;
+				}
 				var obj = o.Object;
 				obj.transform.parent = Points[index];
 				obj.transform.localPosition = o.Position;
@@ -56,6 +60,10 @@ class ObjectShuffle : MonoBehaviour
 		{
 			if (o.Object.activeInHierarchy)
 			{
+				if (index >= Points.Length)
+				{
+					return;
+				}
 				var obj = o.Object;
 				obj.transform.parent = Points[index];
 				obj.transform.localPosition = o.Position;

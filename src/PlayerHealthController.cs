@@ -126,8 +126,9 @@ public class PlayerHealthController : MonoBehaviour
 		}
 		else
 		{
-			// At full health the overlay is hidden only once the eased value is within 0.05 of
-			// MaxHealth.
+			// At full health the shown value keeps easing to MaxHealth, and the overlay is hidden once
+			// it is within 0.05 of it.
+			_currentGUIHealth = Mathf.Lerp(_currentGUIHealth, MaxHealth, Time.deltaTime * 3);
 			if (Math.Abs(_currentGUIHealth - MaxHealth) < 0.05f)
 			{
 				var color = DamageSprite.color;

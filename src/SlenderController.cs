@@ -353,9 +353,12 @@ public class SlenderController : MonoBehaviour, IUniversalAction, IGameAction<Sp
 
     public void Hide()
     {
-        // Moved far away rather than disabled, so the coroutines on this object keep running.
+        // Moved far away rather than disabled, so the coroutines on this object keep running; a
+        // wrench still running ends and hands control back.
         _cachedTransform.position = new Vector3(-1000, -1000, -1000);
         _needVisibilityCheck = false;
+        _startBlock = false;
+        Visible = false;
         _spawned = false;
     }
 

@@ -59,9 +59,11 @@ public class TimeModeController : MonoBehaviour
 
 		_index++;
 
-		if (SpawnPoints.Length < _index)
+		// The record of used points starts over with the count, before the points run out.
+		if (SpawnPoints.Length <= _index)
 		{
 			_index = 0;
+			_spawned.Clear();
 		}
 
 		var spawn = ObjectsCache.SharedObjectsCache.GetGameObject(SpawnObject);
@@ -79,6 +81,7 @@ public class TimeModeController : MonoBehaviour
 		// The integer Random.Range excludes its upper bound, so the index stays below
 		// ordered.Count. At least one point is needed.
 		var point = ordered[UnityEngine.Random.Range(0, ordered.Count)];
+		_spawned.Add(point);
 		return point;
 	}
 

@@ -73,6 +73,9 @@ public class MechanismTests : GameTest
         lift.Click();
         Assert.Equal(new[] { 0, 0, 0, 1, 1 }, Counts("Key1", "Fuel", "Gear", "Key2", "Canister"));
         Assert.False(lift.Deactivate[0].activeSelf);
+        Inv.AddItem("Gear");
+        lift.Click();
+        Assert.True(Inv.UseItem("Gear"));
 
         // One try per car; the third overall fills.
         cars[0].Click();
@@ -203,7 +206,7 @@ public class MechanismTests : GameTest
             animator = Make<AnimationVariableController>().GetComponent<Animator>();
             Payload<AnimationParameter>(trigger, animator).Variables = new List<AnimationVariable>
             {
-                new AnimationVariable { Name = "Open", Type = VariableType.Bool, Value = true },
+                new AnimationVariable { Name = "Open", Type = VariableType.Bool, Value = 1 },
                 new AnimationVariable { Name = "Speed", Type = VariableType.Float, Value = 0.5f },
                 new AnimationVariable { Name = "Shake", Type = VariableType.Trigger }
             };

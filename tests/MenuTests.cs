@@ -191,6 +191,12 @@ public class MenuTests : GameTest
         Assert.Equal(Vector3.zero, close.transform.localPosition);
         close.No.Click();
         Assert.Equal(Away, close.transform.localPosition);
+        var closes = 0;
+        close.ShowWindow(() => closes++);
+        close.CloseWindow();
+        close.ShowWindow(true);
+        close.CloseWindow();
+        Assert.Equal(1, closes);
         Escape();
         Assert.Equal(Vector3.zero, close.transform.localPosition);
 

@@ -39,6 +39,7 @@ public class PlayerTests : GameTest
         Run(3);
         Assert.Equal(100, health.CurrentHealth);
         Assert.False(health.Source.Playing);
+        Assert.Equal(0f, health.DamageSprite.color.a);
 
         health.Kill();
         Assert.False(player.MoveJoystick.gameObject.activeSelf);
@@ -155,6 +156,16 @@ public class PlayerTests : GameTest
         Assert.True(Moves(player));
         Run(60);
         Assert.Equal(new Vector3(-1000, -1000, -1000), s.transform.position);
+
+        // A forced spawn behind the player wrenches through the raycast; hiding ends the wrench.
+        spawn.ForceLook = true;
+        spawn.Position.position = Camera.main.transform.position - Camera.main.transform.forward * 5;
+        spawn.Invoke();
+        Run(0.1f);
+        Assert.False(Moves(player));
+        s.Hide();
+        Run(3);
+        Assert.True(Moves(player) && !s.Visible);
     }
 
     [Fact]

@@ -70,6 +70,15 @@ public class TriggerTests : GameTest
         stages.StartStage(2);
         trigger.Invoke();
         Assert.Equal(3, Keys);
+
+        // Before the controller's Start no stage has begun, which rolls 1.0 too.
+        Load(null);
+        trigger = Giver<GameTrigger>();
+        trigger.TriggerType = TriggerType.ConstantChanse;
+        trigger.ChancePerStage = true;
+        trigger.TriggerChanceConstants = new List<float> { 0 };
+        trigger.Invoke();
+        Assert.Equal(4, Keys);
     }
 
     [Fact]
