@@ -33,7 +33,7 @@ class AnimationVariableController : MonoBehaviour, IUniversalAction, IGameAction
                     _animator.SetInteger(variable.Name, (int)variable.Value);
                     break;
                 case VariableType.Float:
-                    _animator.SetFloat(variable.Name, (float)variable.Value);
+                    _animator.SetFloat(variable.Name, variable.Value);
                     break;
                 case VariableType.Trigger:
                     _animator.SetTrigger(variable.Name);

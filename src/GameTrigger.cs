@@ -132,7 +132,7 @@ public class GameTrigger: MonoBehaviour, IUniversalAction, ISaveable, IGameActio
             }
             else
             {
-                float triggerChanceConstant = 0.0f;;
+                float triggerChanceConstant = 0.0f;
                 
                 // Time mode ignores stages and reads the first chance, as the curve branch does.
                 // Otherwise CurrentStage is -1 until the controller's Start runs, which rolls 1.0

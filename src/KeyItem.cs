@@ -59,11 +59,6 @@ public class KeyItem : IInventoryItem
 
 		Count = Count - count;
 
-		if (Count <= 0)
-		{
-		}
-
-
 		return true;
 	}
 

@@ -20,8 +20,6 @@ public class LoadLevelAction : MonoBehaviour, IUniversalAction, IGameAction<Stri
        Load(level); 
     }
 
-    private static Dictionary<string, int> ex; 
-
     public void LoadLevel(string level)
     {
         Invoke(level);

@@ -152,12 +152,11 @@ public class SaveManager : MonoBehaviour, IUniversalAction, IGameAction<EmptyPar
         var saves = LitJson.JsonMapper.ToObject<SaveArrayFormat>(save);
         foreach (var item in saves.Saves)
         {
-            var id = item;
             // Ids are compared as strings; saved entries with no matching object are ignored.
             var o = objectsToLoad
-                .FirstOrDefault(g => g.Id.ToString() == id.Id);
+                .FirstOrDefault(g => g.Id.ToString() == item.Id);
             if (o != null)
-                o.Deserialize(id.Object);
+                o.Deserialize(item.Object);
         }
         Debug.Log("Load complete");
     }

@@ -73,7 +73,6 @@ public class SlenderController : MonoBehaviour, IUniversalAction, IGameAction<Sp
                     _pressTime = TapTimeCurve.Evaluate((distance - MinCurveDistance) / (MaxCurveDistance - MinCurveDistance));
                 }
                 _force = TapForce;
-                _ccounter++;
             }
         }
     }
@@ -125,7 +124,6 @@ public class SlenderController : MonoBehaviour, IUniversalAction, IGameAction<Sp
                     _startCameraRotation = _cameraTransform.rotation;
                     _startPlayerRotation = _playerTransform.rotation;
                     StartCoroutine(LookRotation(right));
-                    var startRotationSpeed = Player.RotationSpeed;
                     Player.JoystickState(true, right);
                 }
                 Visible = true;
@@ -133,10 +131,6 @@ public class SlenderController : MonoBehaviour, IUniversalAction, IGameAction<Sp
             }
             else
             {
-                if (Visible || force)
-                {
-                    Visible = false;
-                }
                 Visible = false;
             }
             yield return null;
@@ -205,12 +199,9 @@ public class SlenderController : MonoBehaviour, IUniversalAction, IGameAction<Sp
         var proDir = VisibleTarget.position - _playerTransform.position;
         var _completePlayer = Quaternion.LookRotation(proDir);
         var proRotation = _completePlayer.eulerAngles;
-        var v = proRotation.y;
-        var m = 180;
-        var p = right ? 10 : -10;
         // The escape target faces away from the figure, turned 10 degrees to one side: with the
         // figure at a yaw of 30, right gives 30 - 190 = -160.
-        proRotation.y = v - (m + p);
+        proRotation.y -= 180 + (right ? 10 : -10);
         proRotation.x = 0;
         proRotation.z = 0;
         _completePlayer = Quaternion.Euler(proRotation);
@@ -370,7 +361,6 @@ public class SlenderController : MonoBehaviour, IUniversalAction, IGameAction<Sp
     bool _spawned = false;
 
     private int _counter;
-    private int _ccounter;
     public bool IsVisibleFrom(Renderer renderer, Camera camera)
     {
         var delta = _cachedTransform.position - _playerTransform.position;

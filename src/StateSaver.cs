@@ -42,12 +42,11 @@ public class StateSaver : MonoBehaviour, ISaveable
         var storyFormat = LitJson.JsonMapper.ToObject<StateSaverFormat>(node);
         foreach (var item in storyFormat.Items)
         {
-            var i = item;
-            var obj = GameObjects.FirstOrDefault(o => o.Id == i.Id);
+            var obj = GameObjects.FirstOrDefault(o => o.Id == item.Id);
             // Saved entries whose Id is no longer listed are skipped.
             if (obj != null)
             {
-                obj.GameObject.SetActive(i.State);
+                obj.GameObject.SetActive(item.State);
             }
         }
     }
