@@ -49,8 +49,8 @@ class ObjectShuffle : MonoBehaviour
 				obj.transform.localPosition = o.Position;
 				obj.transform.localEulerAngles = o.Rotation;
 				// Removes the "(Clone)" suffix so copies keep the source object's name.
-				var i2 = obj.name.IndexOf("(Clone)");
-				obj.name = obj.name.Remove(i2);
+				var suffixIndex = obj.name.IndexOf("(Clone)");
+				obj.name = obj.name.Remove(suffixIndex);
 				index++;
 			}
 		}
@@ -82,8 +82,8 @@ class ObjectShuffle : MonoBehaviour
 				obj.transform.parent = Points[index];
 				obj.transform.localPosition = o.Position;
 				obj.transform.localEulerAngles = o.Rotation;
-				var i2 = obj.name.IndexOf("(Clone)");
-				obj.name = obj.name.Remove(i2);
+				var suffixIndex = obj.name.IndexOf("(Clone)");
+				obj.name = obj.name.Remove(suffixIndex);
 				index++;
 			}
 		}

@@ -197,25 +197,25 @@ public class SlenderController : MonoBehaviour, IUniversalAction, IGameAction<Sp
         Debug.Log("Start "+Time.timeSinceLevelLoad);
 
         var proDir = VisibleTarget.position - _playerTransform.position;
-        var _completePlayer = Quaternion.LookRotation(proDir);
-        var proRotation = _completePlayer.eulerAngles;
+        var completePlayer = Quaternion.LookRotation(proDir);
+        var proRotation = completePlayer.eulerAngles;
         // The escape target faces away from the figure, turned 10 degrees to one side: with the
         // figure at a yaw of 30, right gives 30 - 190 = -160.
         proRotation.y -= 180 + (right ? 10 : -10);
         proRotation.x = 0;
         proRotation.z = 0;
-        _completePlayer = Quaternion.Euler(proRotation);
+        completePlayer = Quaternion.Euler(proRotation);
 
 
         var proDirc = VisibleTarget.position - _cameraTransform.position;
-        var _completeCamera = Quaternion.LookRotation(proDirc);
-        proRotation = _completeCamera.eulerAngles;
+        var completeCamera = Quaternion.LookRotation(proDirc);
+        proRotation = completeCamera.eulerAngles;
         proRotation.y = 0;
         proRotation.z = 0;
-        _completeCamera = Quaternion.Euler(proRotation);
+        completeCamera = Quaternion.Euler(proRotation);
 
-        var _currentPlayerRotation = _playerTransform.rotation;
-        var _currentCameraRotation = _cameraTransform.localRotation;
+        var currentPlayerRotation = _playerTransform.rotation;
+        var currentCameraRotation = _cameraTransform.localRotation;
         // A strong pull toward the figure until the first successful escape.
         _force = 10;
         _pressTime = 0; 
@@ -227,10 +227,10 @@ public class SlenderController : MonoBehaviour, IUniversalAction, IGameAction<Sp
             // back to the figure drops to 4.
             if (_pressTime > 0)
             {
-                _currentPlayerRotation = Quaternion.Lerp(_currentPlayerRotation, _completePlayer, Time.deltaTime*3);
-                _currentPlayerRotation = Quaternion.Euler(new Vector3(0,_currentPlayerRotation.eulerAngles.y,0));
-                _currentCameraRotation = Quaternion.Lerp(_currentCameraRotation, _completeCamera, Time.deltaTime*3);
-                _currentCameraRotation = Quaternion.Euler(new Vector3(_currentCameraRotation.eulerAngles.x,0,0));
+                currentPlayerRotation = Quaternion.Lerp(currentPlayerRotation, completePlayer, Time.deltaTime*3);
+                currentPlayerRotation = Quaternion.Euler(new Vector3(0,currentPlayerRotation.eulerAngles.y,0));
+                currentCameraRotation = Quaternion.Lerp(currentCameraRotation, completeCamera, Time.deltaTime*3);
+                currentCameraRotation = Quaternion.Euler(new Vector3(currentCameraRotation.eulerAngles.x,0,0));
                 _pressTime -= Time.deltaTime;
                 if (_pressTime <= 0)
                 {
@@ -245,8 +245,8 @@ public class SlenderController : MonoBehaviour, IUniversalAction, IGameAction<Sp
                 rotation.x = 0;
                 rotation.z = 0;
                 rot = Quaternion.Euler(rotation);
-                _currentPlayerRotation = Quaternion.Lerp(_currentPlayerRotation, rot, 2*Time.deltaTime);
-                _currentPlayerRotation = Quaternion.Euler(new Vector3(0, _currentPlayerRotation.eulerAngles.y, 0));
+                currentPlayerRotation = Quaternion.Lerp(currentPlayerRotation, rot, 2*Time.deltaTime);
+                currentPlayerRotation = Quaternion.Euler(new Vector3(0, currentPlayerRotation.eulerAngles.y, 0));
 
                 var dirc = VisibleTarget.position - _cameraTransform.position;
                 var rotc = Quaternion.LookRotation(dirc, _cachedTransform.up);
@@ -254,15 +254,15 @@ public class SlenderController : MonoBehaviour, IUniversalAction, IGameAction<Sp
                 rotation.y = 0;
                 rotation.z = 0;
                 rotc = Quaternion.Euler(rotation);
-                _currentCameraRotation = Quaternion.Lerp(_currentCameraRotation, rotc, 2 * Time.deltaTime);
-                _currentCameraRotation = Quaternion.Euler(new Vector3(_currentCameraRotation.eulerAngles.x, 0, 0));
+                currentCameraRotation = Quaternion.Lerp(currentCameraRotation, rotc, 2 * Time.deltaTime);
+                currentCameraRotation = Quaternion.Euler(new Vector3(currentCameraRotation.eulerAngles.x, 0, 0));
             }
 
             yield return null;
             // Applied after the yield so Time.deltaTime belongs to the new frame.
-            _playerTransform.rotation = Quaternion.Lerp(_playerTransform.rotation, _currentPlayerRotation, _force*Time.deltaTime);
+            _playerTransform.rotation = Quaternion.Lerp(_playerTransform.rotation, currentPlayerRotation, _force*Time.deltaTime);
             _playerTransform.rotation = Quaternion.Euler(new Vector3(0, _playerTransform.rotation.eulerAngles.y, 0));
-            _cameraTransform.localRotation = Quaternion.Lerp(_cameraTransform.localRotation, _currentCameraRotation, _force * Time.deltaTime);
+            _cameraTransform.localRotation = Quaternion.Lerp(_cameraTransform.localRotation, currentCameraRotation, _force * Time.deltaTime);
             _cameraTransform.localRotation = Quaternion.Euler(new Vector3(_cameraTransform.localRotation.eulerAngles.x, 0, 0));
         }
         _started = false;
@@ -276,12 +276,12 @@ public class SlenderController : MonoBehaviour, IUniversalAction, IGameAction<Sp
         {
             // The lerp factor grows from 0 toward 1 over the 2 seconds; once within 10 degrees of
             // the away target, control returns early.
-            _playerTransform.rotation = Quaternion.Lerp(_playerTransform.rotation, _completePlayer, 1f - backTime/2);
+            _playerTransform.rotation = Quaternion.Lerp(_playerTransform.rotation, completePlayer, 1f - backTime/2);
             _playerTransform.rotation = Quaternion.Euler(new Vector3(0, _playerTransform.rotation.eulerAngles.y, 0));
-            _cameraTransform.localRotation = Quaternion.Lerp(_cameraTransform.localRotation, _completeCamera, 1f - backTime / 2);
+            _cameraTransform.localRotation = Quaternion.Lerp(_cameraTransform.localRotation, completeCamera, 1f - backTime / 2);
             _cameraTransform.localRotation = Quaternion.Euler(new Vector3(_cameraTransform.localRotation.eulerAngles.x, 0, 0));
             backTime -= Time.deltaTime;
-            if (Quaternion.Angle(_playerTransform.rotation, _completePlayer) < 10)
+            if (Quaternion.Angle(_playerTransform.rotation, completePlayer) < 10)
             {
                 Player.Block(false);
                 Player.JoystickState(false, false);

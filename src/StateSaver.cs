@@ -39,8 +39,8 @@ public class StateSaver : MonoBehaviour, ISaveable
 
     public void Deserialize(string node)
     {
-        var storyFormat = LitJson.JsonMapper.ToObject<StateSaverFormat>(node);
-        foreach (var item in storyFormat.Items)
+        var format = LitJson.JsonMapper.ToObject<StateSaverFormat>(node);
+        foreach (var item in format.Items)
         {
             var obj = GameObjects.FirstOrDefault(o => o.Id == item.Id);
             // Saved entries whose Id is no longer listed are skipped.
@@ -53,19 +53,19 @@ public class StateSaver : MonoBehaviour, ISaveable
 
     public String Serialize()
     {
-        var storyFormat = new StateSaverFormat();
-        storyFormat.Items = new StateSaverItemFormat[GameObjects.Length];
+        var format = new StateSaverFormat();
+        format.Items = new StateSaverItemFormat[GameObjects.Length];
         for (int i = 0; i < GameObjects.Length; i++)
         {
             StateSaverObject o = GameObjects[i];
-            storyFormat.Items[i] = new StateSaverItemFormat
+            format.Items[i] = new StateSaverItemFormat
             {
                 Id = o.Id,
                 State = o.GameObject.activeSelf
             };
         }
 
-        var s = LitJson.JsonMapper.ToJson(storyFormat);
+        var s = LitJson.JsonMapper.ToJson(format);
         return s;
     }
 

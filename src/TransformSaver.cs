@@ -30,24 +30,24 @@ public class TransformSaver : MonoBehaviour, ISaveable
 
     public String Serialize()
     {
-        var storyFormat = new TransformFormat
+        var format = new TransformFormat
         {
             Position = transform.position.Serialize(),
             Rotation = transform.eulerAngles.Serialize(),
         };
 
-        var s = LitJson.JsonMapper.ToJson(storyFormat);
+        var s = LitJson.JsonMapper.ToJson(format);
         return s;
     }
 
     public void Deserialize(string node)
     {
-        var storyFormat = LitJson.JsonMapper.ToObject<TransformFormat>(node);
+        var format = LitJson.JsonMapper.ToObject<TransformFormat>(node);
         // Position is set before rotation, both in world space.
-        transform.position = Vector3Serializer.Deserialize(storyFormat.Position);
+        transform.position = Vector3Serializer.Deserialize(format.Position);
         // Euler angles may come back as an equivalent rotation with different numbers, for example
         // -90 read back as 270.
-        transform.eulerAngles = Vector3Serializer.Deserialize(storyFormat.Rotation);
+        transform.eulerAngles = Vector3Serializer.Deserialize(format.Rotation);
     }
 
 
