@@ -34,15 +34,12 @@ public class FurnanceController : MonoBehaviour, IClickable
             PlayerInventory.Inventory.UseItem(Items[i]);
         }
 
-        if (_canOpen)
+        // OpenTrigger is optional.
+        if (OpenTrigger != null)
         {
-            // OpenTrigger is optional.
-            if (OpenTrigger != null)
-            {
-                OpenTrigger.Invoke();
-            }
-            PlaySound(Audio);
+            OpenTrigger.Invoke();
         }
+        PlaySound(Audio);
         _canOpen = false;
     }
 }

@@ -44,26 +44,23 @@ public class LiftMechanismController : MonoBehaviour, IClickable
             PlayerInventory.Inventory.UseItem(Items[i]);
         }
 
-        if (_canOpen)
+		if(OpenTrigger != null)
 		{
-			if(OpenTrigger != null)
-			{
-				OpenTrigger.Invoke();
-			}
-			
-			PlaySound(Audio);
-			
-			for(int i = 0; i < Activate.Length; ++i)
-			{
-				Activate[i].SetActive(true);
-			}
-			
-			for(int i = 0; i < Deactivate.Length; ++ i)
-			{
-				Deactivate[i].SetActive(false);
-			}
-			
-			_canOpen = false;
+			OpenTrigger.Invoke();
 		}
+		
+		PlaySound(Audio);
+		
+		for(int i = 0; i < Activate.Length; ++i)
+		{
+			Activate[i].SetActive(true);
+		}
+		
+		for(int i = 0; i < Deactivate.Length; ++ i)
+		{
+			Deactivate[i].SetActive(false);
+		}
+		
+		_canOpen = false;
 	}
 }
